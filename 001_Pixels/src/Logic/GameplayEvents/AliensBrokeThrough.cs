@@ -1,0 +1,67 @@
+using System.Linq;
+using Ur.Random;
+
+namespace Pixels.Logic.GameplayEvents
+{
+    /// <summary>
+    /// Night breach. The constructor rolls the outcome once: a roll under 15 kills one colonist, 15
+    /// to 29 destroys one structure, and anything higher does no damage.
+    /// </summary>
+    class AliensBrokeThrough : GameplayEvent
+    {
+        int numDead = 0;
+        int numDestroyed = 0;
+
+        public AliensBrokeThrough()
+        {
+            int roll = QuickRnd.d100;
+            if (roll < 15) numDead = 1;
+            else if (roll < 30) numDestroyed = 1;
+        }
+
+        internal override void execute()
+        {
+            if (numDestroyed > 0)
+            {
+                int n = World.Colony.allStructures.Count;
+
+                // GetRandom is given an array of every structure; the count taken just above goes
+                // unused.
+                var structure = Ur.Utility.GetRandom(World.Colony.allStructures.ToArray());
+                structure.destroyed = true;
+            }
+            else if (numDead > 0)
+            {
+                var colonist = Ur.Utility.GetRandom(World.Colony.allColonists.ToArray());
+                colonist.die();
+            }
+        }
+
+        internal override string getLongDescription()
+        {
+            string s = "Our defenses faltered! Aliens managed to break through and wreak havoc ";
+            string k = "";
+
+            if ((numDead + numDestroyed) == 0)
+                k = " but fortunately no damage has been done!"; 
+
+            else if (numDestroyed > 0)
+            {
+                int n = World.Colony.allStructures.Count;
+                // With no structures left, the description is an empty string.
+                if (n == 0) return "";
+                // Picks a random structure of its own and marks it destroyed, separately from the
+                // one execute picks.
+                var structure = Ur.Utility.GetRandom(World.Colony.allStructures.ToArray());
+                structure.destroyed = true;
+                k = " and they overrran our " + structure.getName();
+            }
+            else if (numDead > 0)
+            {
+                k = " and they devoured a colonist! ";
+            }
+
+                return s + k;
+        }
+    }
+}

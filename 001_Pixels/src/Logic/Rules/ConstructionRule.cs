@@ -1,0 +1,13 @@
+namespace Pixels.Logic.Rules
+{
+    /// <summary>
+    /// Placeholder rule; construction is completed through ConstructionCompleteEvent.
+    /// </summary>
+    class ConstructionRule : LogicRule
+    {
+        internal override void execute()
+        {
+
+        }
+    }
+}

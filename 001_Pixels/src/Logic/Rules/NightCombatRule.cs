@@ -1,0 +1,25 @@
+using Ur.Random;
+
+namespace Pixels.Logic.Rules
+{
+    /// <summary>
+    /// Rolls the alien offense and lets a breach event through only when it beats the total
+    /// defense.
+    /// </summary>
+    class NightCombatRule : LogicRule
+    {
+        internal override void execute()
+        {
+            int dv = World.Colony.totalDefense;
+
+            // A roll between -6 and 6, so a defense of 6 or more always holds if the upper bound
+            // is exclusive or inclusive alike.
+            int offense = QuickRnd.range(-6, 6);
+
+            if (offense > dv)
+            {
+                World.Logic.injectEvent(new Pixels.Logic.GameplayEvents.AliensBrokeThrough());
+            }
+        }
+    }
+}

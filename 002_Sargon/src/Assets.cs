@@ -47,11 +47,11 @@ namespace Sargon {
 		}
 
 		/// <summary>
-		/// E.g. "C:\game\img\hero.png" gives "hero".
+		/// E.g. "C:\game\img\hero.png", or "/game/img/hero.png" on Linux, gives "hero".
 		/// </summary>
 		public static string id_from_path( string path ){
 			//get rid of the path
-			string s = path.Substring(path.LastIndexOf('\\') + 1);
+			string s = path.Substring(path.LastIndexOfAny(new[] { '\\', Path.DirectorySeparatorChar }) + 1);
 			//replace the \ with a .
 
 			//remove trailing characters

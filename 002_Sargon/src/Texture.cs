@@ -59,7 +59,7 @@ namespace Sargon {
 
     internal static Texture load (string path){
       var t = new Texture( path );
-      return t;
+      return t._tex != null ? t : null;
     }
 
     /// <summary>

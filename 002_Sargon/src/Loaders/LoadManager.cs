@@ -146,7 +146,8 @@ namespace Sargon.Loaders {
     }
 
     void complete () {
-      if (allTasksProcessed != null) allTasksProcessed();
+      // Under the frame lock, so no frame runs while the handlers make states.
+      lock (SessionManager.frame_lock) if (allTasksProcessed != null) allTasksProcessed();
       // Cleared after firing, so each subscription runs once.
       allTasksProcessed = null;
     }

@@ -34,9 +34,9 @@ namespace Pixels.Rendering
             this.wr = wr;
             camera = wr.camera;
 
-            register_method(Trigger.tick, tick);
-            register_method(Trigger.render, render);
-            register_method(Trigger.input, input);
+            register_method(Trigger.TICK, tick);
+            register_method(Trigger.RENDER, render);
+            register_method(Trigger.INPUT, input);
             constructPeopleIcons();
             World.TurnStart += new Action(newTurn);
             dragCanvas = Interface.Interface.Instance.myCanvas;

@@ -17,7 +17,7 @@ namespace Pixels.Rendering {
 
 		public WorldRenderer() {
 			camera = new Camera();
-            register_method(Trigger.FRAME, frame);
+            register_method(Trigger.RENDER, frame);
             register_method(Trigger.INPUT, input);
 		}
         private void frame() {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sargon;
+using Ur;
 using Pixels.Logic;
 
 namespace Pixels.Interface

@@ -93,6 +93,10 @@ namespace Pixels.Logic
 
         internal void executeTurn()
         {
+            // A soldier with no assignment guards the colony through the night.
+            if (this.MyOccupation == Occupation.soldier && AssignedToTarget == null)
+                myColony.totalDefense += GlobalConsts.GetSoldierFirepower;
+
             // An untrained colonist assigned to a laboratory becomes a technician, and one
             // assigned to a bunker becomes a soldier. Either way the colonist is set free.
             if (this.MyOccupation == Occupation.colonist)

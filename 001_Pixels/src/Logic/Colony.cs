@@ -97,7 +97,7 @@ namespace Pixels.Logic
 
         /// <summary>
         /// Removes destroyed structures and clears their tiles, so that marking a structure
-        /// destroyed takes effect here.
+        /// destroyed takes effect here, then checks for defeat.
         /// </summary>
         internal void cleanup()
         {
@@ -105,6 +105,7 @@ namespace Pixels.Logic
                 if (s.destroyed) s.OnTile = null;
 
             this.allStructures.RemoveWhere(s => s.destroyed);
+            checkDefeat();
         }
 
         internal int countColonists(Colonist.Occupation occupation)
@@ -131,6 +132,7 @@ namespace Pixels.Logic
         {
             Ur.Debug.Log(reason);
             var m = Interface.Interface.createMessage(reason, true);
+            new DefeatState();
         }
 
         /// <summary>

@@ -80,8 +80,9 @@ namespace Pixels.Rendering
                 #region Iterates among all colonists and updates their states (Includes selection of icons).
                 foreach (Colonist c in IdleColonists)
                 {
-                    // Throws if a colonist has no icon, for example one added since the last
-                    // rebuild. The empty catch then skips the rest of the update.
+                    // A colonist added since the last rebuild (unfrozen during the day) gets its
+                    // icon here.
+                    if (!peopleIcons.ContainsKey(c.uniqueID)) createIcon(c);
                     peopleIcons[c.uniqueID].updateAsIdle(i);
                     i++;
                 }

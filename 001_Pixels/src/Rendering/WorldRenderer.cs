@@ -4,6 +4,7 @@ using Ur;
 using Sargon;
 using Pixels.Logic;
 using Pixels.Interface;
+using Structures = Pixels.Logic.Structures;
 
 namespace Pixels.Rendering {
     /// <summary>

@@ -5,30 +5,29 @@ namespace Pixels.Logic.GameplayEvents
 {
     /// <summary>
     /// Night breach. The constructor rolls the outcome once: a roll under 15 kills one colonist, 15
-    /// to 29 destroys one structure, and anything higher does no damage.
+    /// to 29 destroys one structure, picked here, and anything higher does no damage.
     /// </summary>
     class AliensBrokeThrough : GameplayEvent
     {
         int numDead = 0;
         int numDestroyed = 0;
+        Structure overrun;
 
         public AliensBrokeThrough()
         {
             int roll = QuickRnd.d100;
             if (roll < 15) numDead = 1;
             else if (roll < 30) numDestroyed = 1;
+
+            if (numDestroyed > 0 && World.Colony.allStructures.Count > 0)
+                overrun = Ur.Utility.GetRandom(World.Colony.allStructures.ToArray());
         }
 
         internal override void execute()
         {
             if (numDestroyed > 0)
             {
-                int n = World.Colony.allStructures.Count;
-
-                // GetRandom is given an array of every structure; the count taken just above goes
-                // unused.
-                var structure = Ur.Utility.GetRandom(World.Colony.allStructures.ToArray());
-                structure.destroyed = true;
+                if (overrun != null) overrun.destroyed = true;
             }
             else if (numDead > 0)
             {
@@ -47,14 +46,9 @@ namespace Pixels.Logic.GameplayEvents
 
             else if (numDestroyed > 0)
             {
-                int n = World.Colony.allStructures.Count;
                 // With no structures left, the description is an empty string.
-                if (n == 0) return "";
-                // Picks a random structure of its own and marks it destroyed, separately from the
-                // one execute picks.
-                var structure = Ur.Utility.GetRandom(World.Colony.allStructures.ToArray());
-                structure.destroyed = true;
-                k = " and they overrran our " + structure.getName();
+                if (overrun == null) return "";
+                k = " and they overrran our " + overrun.getName();
             }
             else if (numDead > 0)
             {

@@ -4,56 +4,42 @@ namespace Pixels.Logic
 {
     public class TerrainConsts
     {
-        public readonly TerrainType type;
         public readonly string name;
-        public readonly Color color;
         public string[] tileTextures;
 
         public TerrainConsts(TerrainType type, string name, Color color)
         {
-            this.type = type;
             this.name = name;
-            this.color = color;
         }
     }
 
     public class StructureConsts
     {
-        public readonly StructureType type;
         public readonly string className;
         /// <summary>
         /// Technician-days of work to build it; -1 for one that is never built.
         /// </summary>
         public readonly int work;
-        public readonly Color color;
         public readonly ResourcePool constructionCost = new ResourcePool(true);
         public string description = "";
 
         public StructureConsts(StructureType type, string className, int work, Color color)
         {
-            this.type = type;
             this.className = className;
             this.work = work;
-            this.color = color;
         }
     }
 
     public class ResourceConsts
     {
-        public readonly Resource resource;
-        public readonly string name;
         /// <summary>
         /// A texture id.
         /// </summary>
         public readonly string icon;
-        public readonly Color color;
 
         public ResourceConsts(Resource resource, string name, string icon, Color color)
         {
-            this.resource = resource;
-            this.name = name;
             this.icon = icon;
-            this.color = color;
         }
     }
 

@@ -103,8 +103,11 @@ namespace Pixels.Tests
             Assert.Equal(5 + 3, World.Colony.totalDefense);
             Assert.Equal(10, stored(Resource.Power));
             Assert.True(ui.turnLogWindow.Visible);
-            Assert.Equal(2, World.Logic.currentEvents.Length);
-            Assert.Equal(2, ui.turnLogWindow.children.OfType<Label>().Count());
+            // A defense of 6 or more always holds the night.
+            Assert.Contains(World.Logic.currentEvents, e => e is NothingHappenedEvent);
+            Assert.DoesNotContain(World.Logic.currentEvents, e => e is AliensBrokeThrough);
+            Assert.Equal(3, World.Logic.currentEvents.Length);
+            Assert.Equal(3, ui.turnLogWindow.children.OfType<Label>().Count());
         }
 
         [Fact]

@@ -4,7 +4,7 @@ namespace Pixels.Logic.Rules
 {
     /// <summary>
     /// Rolls the alien offense and lets a breach event through only when it beats the total
-    /// defense.
+    /// defense; otherwise the night is logged as peaceful.
     /// </summary>
     class NightCombatRule : LogicRule
     {
@@ -19,6 +19,10 @@ namespace Pixels.Logic.Rules
             if (offense > dv)
             {
                 World.Logic.injectEvent(new Pixels.Logic.GameplayEvents.AliensBrokeThrough());
+            }
+            else
+            {
+                World.Logic.injectEvent(new Pixels.Logic.GameplayEvents.NothingHappenedEvent());
             }
         }
     }

@@ -116,6 +116,7 @@ namespace Pixels.Tests
             var ui = newGame();
             var wr = newWorldRenderer();
             World.Map[11, 10].visibility = Visibility.visible;
+            World.Map[11, 10].changeType(TerrainType.rocks);
             var forgeButton = new crds2(50 + 30 + 64, 50 + 50 + 64);
 
             click(messageClose);
@@ -137,6 +138,30 @@ namespace Pixels.Tests
             Assert.Equal(10 - 3, stored(Resource.Cogs));
             Assert.Equal(10 - 3, stored(Resource.Power));
             Assert.False(ui.buildWindow.Visible);
+        }
+
+        [Fact]
+        public void QOnAFertileTileOffersTheFarmAloneAndItsSiteTurnsTheTileToRocks()
+        {
+            var ui = newGame();
+            var wr = newWorldRenderer();
+            // The generator spreads every terrain over the map.
+            Assert.Equal(4, World.Map.Select(t => t.Type).Distinct().Count());
+            var tile = World.Map[11, 10];
+            tile.visibility = Visibility.visible;
+            tile.changeType(TerrainType.fertile);
+
+            click(messageClose);
+            click(onTile(wr, 11, 10));
+            Assert.True(ui.buildWindow.Visible);
+            // The close button and the farm.
+            Assert.Equal(2, ui.buildWindow.children.OfType<Button>().Count());
+
+            click(new crds2(50 + 30 + 64, 50 + 50 + 64));
+            var site = Assert.IsType<ConstructionSite>(tile.StructureOnTile);
+            Assert.Equal(StructureType.hydroponicFarm, site.eventualType);
+            Assert.Equal(TerrainType.rocks, tile.Type);
+            Assert.Equal(10 - 2, stored(Resource.Cogs));
         }
 
         [Fact]

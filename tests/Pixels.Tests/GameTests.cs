@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Pixels.Interface;
 using Pixels.Logic;
 using Pixels.Logic.GameplayEvents;
@@ -213,6 +214,12 @@ namespace Pixels.Tests
 
             frame(messageClose);
             Assert.True(ui.DistressButton.visible);
+
+            click(ui.DistressButton.ScreenRect.center());
+            frame(messageClose);
+            var message = Interface.Interface.Instance.hilitElement.parent.children.OfType<Label>().Single();
+            var text = (string)typeof(Label).GetField("myString", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(message);
+            Assert.StartsWith("We have activated a distress beacon!", text);
         }
 
         [Fact]

@@ -68,6 +68,8 @@ namespace Pixels.Tests
         }
 
         static readonly crds2 messageClose = new crds2(770, 30);
+        // The build window's first button, in the window at (50, 50).
+        static readonly crds2 firstBuildButton = new crds2(50 + 30 + 64, 50 + 50 + 64);
 
         static crds2 onTile(WorldRenderer wr, int x, int y)
         {
@@ -118,7 +120,6 @@ namespace Pixels.Tests
             var wr = newWorldRenderer();
             World.Map[11, 10].visibility = Visibility.visible;
             World.Map[11, 10].changeType(TerrainType.rocks);
-            var forgeButton = new crds2(50 + 30 + 64, 50 + 50 + 64);
 
             click(messageClose);
             click(onTile(wr, 10, 10));
@@ -128,12 +129,12 @@ namespace Pixels.Tests
             Assert.Equal("Rocks", Interface.Interface.tooltip.largeText);
 
             World.Colony.accumulatedResources.changeResource(Resource.Cogs, -8);
-            click(forgeButton);
+            click(firstBuildButton);
             Assert.False(World.Map[11, 10].HasStructure);
             Assert.True(ui.buildWindow.Visible);
 
             World.Colony.accumulatedResources.changeResource(Resource.Cogs, 8);
-            click(forgeButton);
+            click(firstBuildButton);
             var site = Assert.IsType<ConstructionSite>(World.Map[11, 10].StructureOnTile);
             Assert.Equal(StructureType.technoForge, site.eventualType);
             Assert.Equal(10 - 3, stored(Resource.Cogs));
@@ -158,7 +159,7 @@ namespace Pixels.Tests
             // The close button and the farm.
             Assert.Equal(2, ui.buildWindow.children.OfType<Button>().Count());
 
-            click(new crds2(50 + 30 + 64, 50 + 50 + 64));
+            click(firstBuildButton);
             var site = Assert.IsType<ConstructionSite>(tile.StructureOnTile);
             Assert.Equal(StructureType.hydroponicFarm, site.eventualType);
             Assert.Equal(TerrainType.rocks, tile.Type);

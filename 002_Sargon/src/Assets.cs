@@ -8,7 +8,7 @@ namespace Sargon {
 		/// Trailing folder names stripped from the working directory, so the root is found even
 		/// when running from a build output folder.
 		/// </summary>
-		static string[] corrections = new[] { "Release", "Build", "Debug", "bin", "x86", "x84" };
+		static string[] corrections = new[] { "Release", "Build", "Debug", "bin", "x86", "x64" };
 		static DirectoryInfo root_directory;
 		static DirectoryInfo active_directory;
 		static Assets() {
@@ -24,7 +24,7 @@ namespace Sargon {
 				repeat = false;
 				foreach (string dir in corrections)
 					if (path.EndsWith( dir )){
-						path = path.Substring( 0, path.LastIndexOf('\\') );
+						path = path.Substring( 0, path.LastIndexOfAny(new[] { '\\', Path.DirectorySeparatorChar }) );
 						repeat = true;
 						break;
 					}

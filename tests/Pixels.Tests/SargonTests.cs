@@ -27,6 +27,7 @@ namespace Pixels.Tests
             File.WriteAllBytes(Path.Combine(dir, "sgt_tile.png"), Convert.FromBase64String(PNG));
             File.WriteAllLines(Path.Combine(dir, "sgt_tile.def"), new[] { "GRID 2 x 1", "AREA top 1,0,3,1", "META margin 3" });
             File.WriteAllText(Path.Combine(dir, "sgt_broken.png"), "not an image");
+            File.WriteAllText(Path.Combine(dir, "sgt_broken.wav"), "not a sound");
 
             int loaded = 0, failed = 0, processed = 0;
             var done = new ManualResetEventSlim();
@@ -39,7 +40,7 @@ namespace Pixels.Tests
 
             Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
             Assert.Equal(1, loaded);
-            Assert.Equal(1, failed);
+            Assert.Equal(2, failed);
             Assert.Equal(1, processed);
 
             Texture t = Texture.by_id("sgt_tile");
@@ -51,6 +52,31 @@ namespace Pixels.Tests
             Assert.Equal(new[] { 1, 0, 3, 1 }, new[] { area.Left, area.Top, area.Width, area.Height });
             Assert.Equal(2, t.grid_sprite_dim.x);
             Assert.Equal(2, t.grid_sprite_dim.y);
+
+            // A folder with nothing to load still completes.
+            string empty = Path.Combine(dir, "empty");
+            Directory.CreateDirectory(empty);
+            var emptyDone = new ManualResetEventSlim();
+            var emptyManager = new LoadManager();
+            emptyManager.scanDirectory(empty);
+            emptyManager.allTasksProcessed += emptyDone.Set;
+            emptyManager.execute();
+            Assert.True(emptyDone.Wait(TimeSpan.FromSeconds(20)));
+
+            // Started from a 64-bit build folder, the root is the folder above it.
+            string cwd = Directory.GetCurrentDirectory();
+            string build = Path.Combine(dir, "bin", "x64", "Debug");
+            Directory.CreateDirectory(build);
+            Directory.SetCurrentDirectory(build);
+            try
+            {
+                Assets.correct_path();
+                Assert.Equal(dir, Directory.GetCurrentDirectory());
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(cwd);
+            }
             Directory.Delete(dir, true);
         }
 

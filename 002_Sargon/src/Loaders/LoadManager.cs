@@ -158,6 +158,8 @@ namespace Sargon.Loaders {
       Loader[] tasks = new Loader[itemsPending.Count];
       itemsPending.CopyTo( tasks );
       for (int i = 0; i < tasks.Length; i++) tasks[i].startLoad();
+      // With nothing to load no loader reports, so completion is raised here.
+      if (tasks.Length == 0) complete();
     }
 
 

@@ -105,7 +105,7 @@ namespace Sargon.Loaders {
     protected override void whenLoadStarts(){
       Debug.Log("Loading audio chunk from " + path);
       var s = Audio.load(path);
-      complete( LoadState.success );
+      complete( s ? LoadState.success : LoadState.failed );
     }
   }
 
@@ -127,6 +127,8 @@ namespace Sargon.Loaders {
     protected override void whenLoadStarts(){
       Debug.Log("Loading shader from " + path);
       var s = new Shader(path);
+      // Nothing in Sargon draws with a shader, so it is released once it has loaded.
+      s.Dispose();
       complete( LoadState.success );
     }
 

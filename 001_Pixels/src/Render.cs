@@ -94,10 +94,10 @@ namespace Pixels
             float STW = t.width * (scale);
             float STH = t.height * (scale);
 
-            // Rounds up to a whole tile count. Subtracting Epsilon keeps exact multiples from
-            // gaining an extra tile: a width of 64 with 32-pixel tiles gives 2 tiles, not 3.
-            int numX = Maths.floor((size.x / (STW)) - float.Epsilon) + 1;
-            int numY = Maths.floor((size.y / (STH)) - float.Epsilon) + 1;
+            // Rounds up to a whole tile count, so exact multiples gain no extra tile: a width of
+            // 64 with 32-pixel tiles gives 2 tiles, not 3.
+            int numX = (int)Math.Ceiling(size.x / (STW));
+            int numY = (int)Math.Ceiling(size.y / (STH));
 
             for (int iy = 0; iy < numY; iy++)
             {
@@ -117,8 +117,8 @@ namespace Pixels
                         th = size.y - (numY - 1) * STH;
 
 
-                    // Positions are relative to the origin; ul is only used to compute size.
-                    S.fit(STW * ix, STH * iy, tw, th);
+                    // Tiles are laid from the upper left corner.
+                    S.fit(ul.x + STW * ix, ul.y + STH * iy, tw, th);
 
                     S.explicit_subrect(
                         0,

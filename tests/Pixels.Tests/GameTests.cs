@@ -216,7 +216,19 @@ namespace Pixels.Tests
             frame(messageClose);
             Assert.True(ui.DistressButton.visible);
 
+            // One component short of the radio's cost: no call and nothing paid.
+            World.Colony.accumulatedResources.changeResource(Resource.Cogs, GlobalConsts.radioCost[Resource.Cogs] - 1 - stored(Resource.Cogs));
+            int power = stored(Resource.Power);
+            var openMessage = Interface.Interface.Instance.hilitElement;
             click(ui.DistressButton.ScreenRect.center());
+            frame(messageClose);
+            Assert.Same(openMessage, Interface.Interface.Instance.hilitElement);
+            Assert.Equal(power, stored(Resource.Power));
+
+            World.Colony.accumulatedResources.changeResource(Resource.Cogs, 1);
+            click(ui.DistressButton.ScreenRect.center());
+            Assert.Equal(0, stored(Resource.Cogs));
+            Assert.Equal(power - GlobalConsts.radioCost[Resource.Power], stored(Resource.Power));
             frame(messageClose);
             var message = Interface.Interface.Instance.hilitElement.parent.children.OfType<Label>().Single();
             var text = (string)typeof(Label).GetField("myString", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(message);
@@ -366,6 +378,16 @@ namespace Pixels.Tests
             World.startDay();
             Assert.Equal(new[] { farAway }, World.Colony.allStructures);
             Assert.False(World.Map[11, 10].HasStructure);
+        }
+
+        [Fact]
+        public void TilingCoversTheRectFromItsUpperLeftCorner()
+        {
+            Render.canvas = new Canvas(0);
+            var tiles = Render.tile(Texture.generate("tile_test", 32, 32), new crds2(100, 50), new crds2(150, 80));
+
+            Assert.Equal(2, tiles.Length);
+            Assert.Equal(new[] { 100f, 50f, 132f, 50f }, new[] { tiles[0].coords.x, tiles[0].coords.y, tiles[1].coords.x, tiles[1].coords.y });
         }
 
         [Fact]

@@ -144,8 +144,16 @@ namespace Pixels.Interface
             var globalButton2 = new SideButton (Sargon.Screen.w -79, 360, 79, 81, "symbol_radio");
             globalButton2.tooltip=new Tooltip("Activate Distress Signal", "Maybe someone will hear our call");
             globalButton2.tooltip.addSymbols(GlobalConsts.radioCost);
-            // Closing this message ends the game, because isTerminal is true.
-            globalButton2.Click += () => createMessage("We have activated a distress beacon! Help is on the way! Congratulations, we are finally getting off this rock!", true);
+            // Paid like the unfreeze, checked first. Closing this message ends the game, because
+            // isTerminal is true.
+            globalButton2.Click += () =>
+            {
+                if (World.Colony.accumulatedResources.hasEnough(GlobalConsts.radioCost))
+                {
+                    World.Colony.accumulatedResources.subtractCost(GlobalConsts.radioCost);
+                    createMessage("We have activated a distress beacon! Help is on the way! Congratulations, we are finally getting off this rock!", true);
+                }
+            };
 
 
 

@@ -58,16 +58,15 @@ namespace Pixels.Logic
 
         public Structure spawnStructure(StructureType ofType, int x, int y)
         {
-            // Fence segments are rebuilt before the new structure is added, so the segments do not
-            // yet include it.
-            calculateFenceSegments();
-
             var s = Structure.Spawn(ofType);
 
             s.myColony = this;
             s.OnTile = World.Map[x, y];
 
             allStructures.Add(s);
+
+            // Fence segments are rebuilt once the new structure is on its tile.
+            calculateFenceSegments();
 
             return s;
         }

@@ -319,8 +319,9 @@ namespace Pixels.Rendering
 			// TRANSFORMED.z of zero divides by zero.
 			result.x = Screen.w2 + (TRANSFORMED.x - EYE.x) * (EYE.z / TRANSFORMED.z);
 			result.y = Screen.h2 + (TRANSFORMED.y - EYE.y) * (EYE.z / TRANSFORMED.z);
-			// The z of the result is always SCALE_FACTOR and never depends on the point's depth.
-			result.z = SCALE_FACTOR;
+			// The z of the result is the interpolated scale times SCALE_FACTOR; it never depends on
+			// the point's depth.
+			result.z = sca * SCALE_FACTOR;
 
 			return result;
 		}

@@ -134,9 +134,12 @@ namespace Pixels.Rendering {
                 if (Interface.Interface.Instance.hilitElement == null) {
                     if (hilitTile != null) {
                         if(hilitTile.visibility == Visibility.visible) {
-                            // Building is refused on tiles that already have a structure and on
-                            // crystal tiles.
-                            if(!hilitTile.HasStructure && hilitTile.Type!= TerrainType.crystals) {
+                            // Building is offered only on empty fertile and rocks tiles.
+                            if(!hilitTile.HasStructure && (hilitTile.Type == TerrainType.fertile || hilitTile.Type == TerrainType.rocks)) {
+                                // A menu already open for another tile is replaced.
+                                foreach (InterfaceElement doomed in Interface.Interface.Instance.buildWindow.children.ToArray()) {
+                                    if (doomed is Button) doomed.die();
+                                }
                                 // An invisible 32x32 close button at (560, 8); clicking it removes
                                 // every button from the build window and hides it.
                                 Button b = new Button("", 560, 8, 32, 32);
@@ -150,9 +153,7 @@ namespace Pixels.Rendering {
                                     }
                                     Interface.Interface.Instance.buildWindow.hide();
                                 };
-                                // Fertile tiles offer only the farm; rocks offer five structures;
-                                // other terrain attaches only the close button and never shows the
-                                // window.
+                                // Fertile tiles offer only the farm; rocks offer six structures.
                                 if (hilitTile.Type== TerrainType.fertile) {
                                     int bx = 30, by = 50;
                                     #region hydroponicFarm

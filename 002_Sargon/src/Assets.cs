@@ -33,7 +33,7 @@ namespace Sargon {
 			Directory.SetCurrentDirectory( path );
 		}
 		public static void set_path( string relativeToRoot ){
-			string path = root_directory.FullName + "\\" + relativeToRoot;
+			string path = root_directory.FullName + Path.DirectorySeparatorChar + relativeToRoot;
 			active_directory = new DirectoryInfo(path);
 			Directory.SetCurrentDirectory( active_directory.FullName );
 		}
@@ -42,7 +42,7 @@ namespace Sargon {
 			string path = Directory.GetCurrentDirectory();
 			// Each level moves to the parent of the current directory.
 			for ( int i = 0; i < levels_up; i++) path = new DirectoryInfo(path).Parent.FullName;
-			path = path + "\\" + add_path;
+			path = path + Path.DirectorySeparatorChar + add_path;
 			Directory.SetCurrentDirectory( path );
 		}
 

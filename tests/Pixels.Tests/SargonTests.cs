@@ -28,6 +28,8 @@ namespace Pixels.Tests
             File.WriteAllLines(Path.Combine(dir, "sgt_tile.def"), new[] { "GRID 2 x 1", "AREA top 1,0,3,1", "META margin 3" });
             File.WriteAllText(Path.Combine(dir, "sgt_broken.png"), "not an image");
             File.WriteAllText(Path.Combine(dir, "sgt_broken.wav"), "not a sound");
+            File.WriteAllText(Path.Combine(dir, "sgt_broken.ttf"), "not a font");
+            File.WriteAllText(Path.Combine(dir, "sgt_broken.sfx"), "not a shader");
 
             int loaded = 0, failed = 0, processed = 0;
             var done = new ManualResetEventSlim();
@@ -40,7 +42,7 @@ namespace Pixels.Tests
 
             Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
             Assert.Equal(1, loaded);
-            Assert.Equal(2, failed);
+            Assert.Equal(4, failed);
             Assert.Equal(1, processed);
 
             Texture t = Texture.by_id("sgt_tile");

@@ -115,7 +115,11 @@ namespace Sargon.Loaders {
 
     protected override void whenLoadStarts(){
       Debug.Log("Loading font from " + path);
-      var s = Font.load(path);
+      Font s;
+      // A file that fails to load is reported as failed; thrown on the pool thread, it would end
+      // the program.
+      try { s = Font.load(path); }
+      catch (Exception e) { Debug.Log(e.Message); complete( LoadState.failed ); return; }
       complete( LoadState.success );
     }
   }
@@ -126,7 +130,9 @@ namespace Sargon.Loaders {
 
     protected override void whenLoadStarts(){
       Debug.Log("Loading shader from " + path);
-      var s = new Shader(path);
+      Shader s;
+      try { s = new Shader(path); }
+      catch (Exception e) { Debug.Log(e.Message); complete( LoadState.failed ); return; }
       // Nothing in Sargon draws with a shader, so it is released once it has loaded.
       s.Dispose();
       complete( LoadState.success );

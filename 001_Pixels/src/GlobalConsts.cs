@@ -4,8 +4,8 @@ using Pixels.Logic;
 namespace Pixels
 {
     /// <summary>
-    /// Static tables indexed by casting an enum to int, so each array must be at least as long as
-    /// its enum's highest value plus one.
+    /// Static tables indexed by casting an enum to int, one slot for each value below the enum's
+    /// bound.
     /// </summary>
     public static class GlobalConsts
     {
@@ -55,7 +55,7 @@ namespace Pixels
         public static void initializeAll()
         {
             // Slots are filled by enum value, not in array order.
-            terrainConsts = new TerrainConsts[5];
+            terrainConsts = new TerrainConsts[(int)TerrainType.ubound];
             terrainConsts[(int)TerrainType.rocks] = new TerrainConsts(TerrainType.rocks, "Rocks", Color.grey(0.5f, 1f));
             terrainConsts[(int)TerrainType.fertile] = new TerrainConsts(TerrainType.fertile, "Fertile", Color.white);
             terrainConsts[(int)TerrainType.mushrooms] = new TerrainConsts(TerrainType.mushrooms, "Mushrooms", Color.white);
@@ -63,7 +63,7 @@ namespace Pixels
 
             // The table must exist before the cost and description calls below, which fetch
             // entries through getStructureConsts.
-            structureConsts = new StructureConsts[11];
+            structureConsts = new StructureConsts[(int)StructureType.ubound];
             structureConsts[(int)StructureType.commandModule] = new StructureConsts(StructureType.commandModule, "CommandModule", -1, new Color(1f, 1f, 0.3f, 1f));
             structureConsts[(int)StructureType.habitatModule] = new StructureConsts(StructureType.habitatModule, "HabitatModule", 3, new Color(0f, 1f, 1f, 1f));
             structureConsts[(int)StructureType.hydroponicFarm] = new StructureConsts(StructureType.hydroponicFarm, "HydroponicFarm", 3, new Color(0f, 1f, 0f, 1f));
@@ -104,8 +104,7 @@ namespace Pixels
 
 
 
-            // Size 10 matches the Interface loop that builds tech buttons while (int)techID < 10.
-            technologies = new Technology[10];
+            technologies = new Technology[(int)Technologies.ubound];
             technologies[(int)Technologies.none] = new Technology(Technologies.none, "No Research", "[add description please : +2 thingamabob, +4 bloop]",NUCLEAR_REACTOR_POWER_OUTPUT);
             technologies[(int)Technologies.advanced_engineering] = new Technology(Technologies.advanced_engineering, "Advanced Engineering", "Increases number of technicians per technoforge", NUCLEAR_REACTOR_POWER_OUTPUT);
             technologies[(int)Technologies.electrified_fence] = new Technology(Technologies.electrified_fence, "Electrified Fence", "Surplus power illuminates the fence at night", 5);
@@ -127,8 +126,7 @@ namespace Pixels
 
 
 
-            // Size 4 matches Tooltip.addSymbols, which walks resources while (int)res < 4.
-            resources = new ResourceConsts[4];
+            resources = new ResourceConsts[(int)Resource.Max];
             resources[(int)Resource.Apples] = new ResourceConsts(Resource.Apples, "Organics", "icon_food", Color.white);
             resources[(int)Resource.Cogs] = new ResourceConsts(Resource.Cogs, "Components", "icon_cog", Color.white);
             resources[(int)Resource.Power] = new ResourceConsts(Resource.Power, "Power", "icon_power", Color.white);

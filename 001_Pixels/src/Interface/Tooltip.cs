@@ -21,11 +21,11 @@ namespace Pixels.Interface
         }
 
         /// <summary>
-        /// Only amounts above zero become symbols; the walk covers Apples up to resource index 3.
+        /// Only amounts above zero become symbols.
         /// </summary>
         public void addSymbols(Logic.ResourcePool pool)
         {
-            for(Logic.Resource res=Logic.Resource.Apples; (int)res<4; res++)
+            for(Logic.Resource res=Logic.Resource.Apples; res<Logic.Resource.Max; res++)
             {
                 if(pool[res]>0)
                 {

@@ -25,7 +25,7 @@ namespace Pixels.Logic.GameplayEvents
                     // ToArray copies the list because die() takes each colonist out of the
                     // structure's assignment list.
                     foreach (var c in tt.StructureOnTile.AssignedColonists.ToArray())
-                        if (Ur.Random.QuickRnd.d100 < 50) c.die();
+                        if (Ur.Random.QuickRnd.d100 < GlobalConsts.COLONIST_DEATH_CHANCE_ADJACENT_TO_BLAST) c.die();
                 }
             }
             reactor.damage();

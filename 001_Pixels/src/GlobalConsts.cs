@@ -94,8 +94,8 @@ namespace Pixels
 
             startingResources = new ResourcePool(true);
             startingResources.changeResource(Resource.Apples, 36);
-            // Starts with 10 Components and 10 Power, because NUCLEAR_REACTOR_POWER_OUTPUT is 10.
-            startingResources.changeResource(Resource.Cogs, NUCLEAR_REACTOR_POWER_OUTPUT);
+            startingResources.changeResource(Resource.Cogs, 10);
+            // The first day's power, as the reactor makes each new day.
             startingResources.changeResource(Resource.Power, NUCLEAR_REACTOR_POWER_OUTPUT);
 
             getTerrainConsts(TerrainType.rocks).tileTextures = new string[3] { "rocks", "fertile", "crystal" };
@@ -105,16 +105,16 @@ namespace Pixels
 
 
             technologies = new Technology[(int)Technologies.ubound];
-            technologies[(int)Technologies.none] = new Technology(Technologies.none, "No Research", "[add description please : +2 thingamabob, +4 bloop]",NUCLEAR_REACTOR_POWER_OUTPUT);
-            technologies[(int)Technologies.advanced_engineering] = new Technology(Technologies.advanced_engineering, "Advanced Engineering", "Increases number of technicians per technoforge", NUCLEAR_REACTOR_POWER_OUTPUT);
+            technologies[(int)Technologies.none] = new Technology(Technologies.none, "No Research", "[add description please : +2 thingamabob, +4 bloop]",10);
+            technologies[(int)Technologies.advanced_engineering] = new Technology(Technologies.advanced_engineering, "Advanced Engineering", "Increases number of technicians per technoforge", 10);
             technologies[(int)Technologies.electrified_fence] = new Technology(Technologies.electrified_fence, "Electrified Fence", "Surplus power illuminates the fence at night", 5);
-            technologies[(int)Technologies.advanced_hydroponics] = new Technology(Technologies.advanced_hydroponics, "Advanced Hydroponics", "Increases number of farmers per hydroponic farm", NUCLEAR_REACTOR_POWER_OUTPUT);
-            technologies[(int)Technologies.alien_biology] = new Technology(Technologies.alien_biology, "Alien Biochemistry", "Can release deadly toxins", NUCLEAR_REACTOR_POWER_OUTPUT);
-            technologies[(int)Technologies.alien_corpse] = new Technology(Technologies.alien_corpse, "Alien Corpse", "Gain insight into alien anatomy", NUCLEAR_REACTOR_POWER_OUTPUT);
-            technologies[(int)Technologies.crystal_refraction] = new Technology(Technologies.crystal_refraction, "Crystal Refraction", "Solar Panels next to Crystals generate more power", NUCLEAR_REACTOR_POWER_OUTPUT);
-            technologies[(int)Technologies.frequency_analysis] = new Technology(Technologies.frequency_analysis, "Frequency Analysis", "Maybe we can get off this rock?", NUCLEAR_REACTOR_POWER_OUTPUT);
-            technologies[(int)Technologies.pulse_rifles] = new Technology(Technologies.pulse_rifles, "Pulse Rifles", "Increase soldier firepower", NUCLEAR_REACTOR_POWER_OUTPUT);
-            technologies[(int)Technologies.weather_patterns] = new Technology(Technologies.weather_patterns, "Weather Patterns", "Laboratories can forecast weather", NUCLEAR_REACTOR_POWER_OUTPUT);
+            technologies[(int)Technologies.advanced_hydroponics] = new Technology(Technologies.advanced_hydroponics, "Advanced Hydroponics", "Increases number of farmers per hydroponic farm", 10);
+            technologies[(int)Technologies.alien_biology] = new Technology(Technologies.alien_biology, "Alien Biochemistry", "Can release deadly toxins", 10);
+            technologies[(int)Technologies.alien_corpse] = new Technology(Technologies.alien_corpse, "Alien Corpse", "Gain insight into alien anatomy", 10);
+            technologies[(int)Technologies.crystal_refraction] = new Technology(Technologies.crystal_refraction, "Crystal Refraction", "Solar Panels next to Crystals generate more power", 10);
+            technologies[(int)Technologies.frequency_analysis] = new Technology(Technologies.frequency_analysis, "Frequency Analysis", "Maybe we can get off this rock?", 10);
+            technologies[(int)Technologies.pulse_rifles] = new Technology(Technologies.pulse_rifles, "Pulse Rifles", "Increase soldier firepower", 10);
+            technologies[(int)Technologies.weather_patterns] = new Technology(Technologies.weather_patterns, "Weather Patterns", "Laboratories can forecast weather", 10);
 
             // Marks these four technologies as allowed from the start.
             getTechnology(Technologies.electrified_fence).allow();

@@ -123,17 +123,16 @@ namespace Pixels
                     S.explicit_subrect(
                         0,
                         0,
-                        Maths.floor(((float)t.width) * (tw / STW)),
-                        Maths.floor(((float)t.height) * (th / STH))
+                        Maths.floor(t.width * (tw / STW)),
+                        Maths.floor(t.height * (th / STH))
                     );
                     l.Add(S);
                 }
             }
             foreach (Sprite s in l)
             {
-                Sprite S = s;
                 // Unlike the other helpers, there is no null check here, so a null canvas throws.
-                canvas.add(S);
+                canvas.add(s);
             }
             return l.ToArray();
         }
@@ -242,22 +241,18 @@ namespace Pixels
         #endregion
         #region Lines and other things
        
-        public static Sprite line2d(Texture t, crds2 A, crds2 B, float width, bool temporary)
+        public static Sprite line2d(Texture t, crds2 a, crds2 b, float width, bool temporary)
         {
             Sprite l = new Sprite();
             l.texture = t;
 
-            crds2 a = A;
-            crds2 b = B;
-            float lambda = 1.0f;
-
             crds2 c = b - a;
-            float ancho = width * Camera.zoom * ((float)lambda) * LINE_WIDTH;
+            float ancho = width * Camera.zoom * LINE_WIDTH;
             // Keeps a line at least one pixel wide at small zoom.
             if (ancho < 1) ancho = 1;
             l.fit(a.x, a.y, c.lenght, ancho);
             l.centered = true;
-            l.coords = (a).lerp(b, 0.5f);
+            l.coords = a.lerp(b, 0.5f);
             l.rotation = Maths.get_angle(c.x, c.y);
             l.temporary = temporary;
 
@@ -275,18 +270,16 @@ namespace Pixels
 
             crds2 a = Camera.project(A);
             crds2 b = Camera.project(B);
-            int z = 0;
-            float lambda = 1.0f;
 
             crds2 c = b - a;
-            float ancho = width * Camera.zoom * ((float)lambda) * LINE_WIDTH;
+            float ancho = width * Camera.zoom * LINE_WIDTH;
             if (ancho < 1) ancho = 1;
             l.fit(a.x, a.y, c.lenght, ancho);
             l.centered = true;
-            l.coords = (a).lerp(b, 0.5f);
+            l.coords = a.lerp(b, 0.5f);
             l.rotation = Maths.get_angle(c.x, c.y);
             l.temporary = temporary;
-            l.zed = z;
+            l.zed = 0;
             if (canvas != null)
                 canvas.add(l);
 

@@ -37,7 +37,7 @@ namespace Pixels.Interface
 
             // Each zed step spans 10 units; the sprite at +0, shadow at +0.2 and text at +1 keep
             // this button's layers in order under the next level.
-            sprite.zed = zed * 10f + 0.0f;
+            sprite.zed = zed * 10f;
 
             // The shadow is offset by 1 pixel and drawn in black below the label.
             var TEXT_shadow = Render.textInBox(label, ScreenRect.move(1, 1), true);

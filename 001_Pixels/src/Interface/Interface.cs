@@ -253,10 +253,10 @@ namespace Pixels.Interface
 
         void renderInterfaceOverlay()
         {
-            var up = Render.spriteInBox("overlay_up", new Rect(0, 0, Screen.w, 70), true);
-            var left = Render.spriteInBox("overlay_left", new Rect(0, 70, 37, 564), true);
-            var right = Render.spriteInBox("overlay_right", new Rect(Screen.w - 34, 70, 34, 564), true);
-            var down = Render.spriteInBox("overlay_down", new Rect(0, Sargon.Screen.h - 86, Screen.w, 86), true);
+            Render.spriteInBox("overlay_up", new Rect(0, 0, Screen.w, 70), true);
+            Render.spriteInBox("overlay_left", new Rect(0, 70, 37, 564), true);
+            Render.spriteInBox("overlay_right", new Rect(Screen.w - 34, 70, 34, 564), true);
+            Render.spriteInBox("overlay_down", new Rect(0, Sargon.Screen.h - 86, Screen.w, 86), true);
 
             // Symbols draw at z 300, above the overlay sprites.
             Render.symbolZ = 300;

@@ -130,7 +130,7 @@ namespace Pixels.Logic
         private void defeat(string reason)
         {
             Ur.Debug.Log(reason);
-            var m = Interface.Interface.createMessage(reason, true);
+            Interface.Interface.createMessage(reason, true);
             new DefeatState();
         }
 
@@ -143,13 +143,11 @@ namespace Pixels.Logic
             // hack: recalculate every time something is built.
             World.Colony.allFenceSegments.Clear();
 
-            foreach (var c in World.Colony.allStructures)
+            foreach (var s in World.Colony.allStructures)
             {
-                var n = c.OnTile.getAdjacentTiles();
-
-                foreach (var v in n)
-                    if (!v.HasStructure)
-                        World.Colony.allFenceSegments.Add(new FenceSegment(c.OnTile, v));
+                foreach (var neighbour in s.OnTile.getAdjacentTiles())
+                    if (!neighbour.HasStructure)
+                        World.Colony.allFenceSegments.Add(new FenceSegment(s.OnTile, neighbour));
             }
         }
     }

@@ -117,8 +117,7 @@ namespace Pixels.Rendering
 		/// </summary>
 		public crds3 project(float x, float y, float z)
 		{
-			crds3 projd = project(new crds3(x, y, z));
-			return projd;
+			return project(new crds3(x, y, z));
 		}
 
 		/// <summary>
@@ -307,8 +306,8 @@ namespace Pixels.Rendering
 			crds3 result = crds3.zero;
 			// Uses the same interpolated center as the center property, so drawing between ticks
 			// lines up with unprojection.
-			crds3 cen = _center + _delta * (float)Game.interpolation;
-			float sca = _scale + _dscale * (float)Game.interpolation;
+			crds3 cen = _center + _delta * Game.interpolation;
+			float sca = _scale + _dscale * Game.interpolation;
 
 			crds3 EYE = _eye;
 			crds3 WHERE = cen + _offset;

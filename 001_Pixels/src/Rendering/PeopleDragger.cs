@@ -94,12 +94,11 @@ namespace Pixels.Rendering
                         // The position index restarts for each structure, so icons are stacked per
                         // target.
                         i = 0;
-                        List<Colonist> AssignedColonists = new List<Colonist>(s.AssignedColonists.ToArray());
+                        List<Colonist> AssignedColonists = new List<Colonist>(s.AssignedColonists);
                         AssignedColonists.Sort();
                         foreach (Colonist c in AssignedColonists)
                         {
-                            Colonist c2 = c;
-                            peopleIcons[c2.uniqueID].updateAsAssigned(s, i++);
+                            peopleIcons[c.uniqueID].updateAsAssigned(s, i++);
                         }
                     }
                 }
@@ -111,8 +110,7 @@ namespace Pixels.Rendering
                     AssignedColonists.Sort();
                     foreach (Colonist c in AssignedColonists)
                     {
-                        Colonist c2 = c;
-                        peopleIcons[c2.uniqueID].updateAsAssigned(s, i++);
+                        peopleIcons[c.uniqueID].updateAsAssigned(s, i++);
                     }
                 }
             }
@@ -235,7 +233,7 @@ namespace Pixels.Rendering
 
             internal void updateAsIdle(int positionInList)
             {
-                screenPos = idleStart + idleOffset * ((float)positionInList);
+                screenPos = idleStart + idleOffset * positionInList;
                 state = State.idle;
 
                 // While grabbed, the icon follows the mouse instead of its slot in the list.

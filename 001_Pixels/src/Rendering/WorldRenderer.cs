@@ -66,12 +66,9 @@ namespace Pixels.Rendering {
                     // Dark tiles draw nothing at all, not even the highlight reticle or a
                     // structure.
                     if (t.visibility == Visibility.dark) continue;
-                    string textureRef = "diamond";
-                    TerrainConsts terrainconsts = GlobalConsts.getTerrainConsts(t.Type);
-                    string[] tileTextures = terrainconsts.tileTextures;
                     // The texture name is the terrain enum name, so every TerrainType needs a
                     // sprite with that exact name.
-                    textureRef = t.Type.ToString();
+                    string textureRef = t.Type.ToString();
                     Sprite s = Render.sprite(textureRef, p, camera.zoom, true);
                     // Rocks keep the default origin; other terrain is anchored at (0.5, 0.75).
                     if (textureRef!="rocks")
@@ -91,9 +88,7 @@ namespace Pixels.Rendering {
                         // sprites of every tile.
                         s2.zed = 200;
                     }
-                    // Both checks are needed because HasStructure alone does not prove
-                    // StructureOnTile is set.
-                    if (t.HasStructure && t.StructureOnTile != null) {
+                    if (t.HasStructure) {
                         textureRef = t.StructureOnTile.MyType.ToString();
                         Sprite s2 = Render.sprite(textureRef, p, camera.zoom, true);
                         s2.overrideOrigin(0.5f, 0.75f);
@@ -119,7 +114,6 @@ namespace Pixels.Rendering {
         /// </summary>
         void doBuild(StructureType type) {
             World.Colony.accumulatedResources.subtractCost(GlobalConsts.getStructureConsts(type).constructionCost);
-            return;
         }
         /// <summary>
         /// Runs on input: the Q key opens the build menu, the highlighted tile gets a tooltip, R

@@ -14,17 +14,14 @@ namespace Pixels.Logic.GameplayEvents
 
         internal override void execute()
         {
-            Tile tile = reactor.OnTile;
-            var t = tile.getAdjacentTiles();
-
-            foreach (var tt in t)
+            foreach (var neighbour in reactor.OnTile.getAdjacentTiles())
             {
-                if (tt.HasStructure)
+                if (neighbour.HasStructure)
                 {
-                    tt.StructureOnTile.damage();
+                    neighbour.StructureOnTile.damage();
                     // ToArray copies the list because die() takes each colonist out of the
                     // structure's assignment list.
-                    foreach (var c in tt.StructureOnTile.AssignedColonists.ToArray())
+                    foreach (var c in neighbour.StructureOnTile.AssignedColonists.ToArray())
                         if (Ur.Random.QuickRnd.d100 < GlobalConsts.COLONIST_DEATH_CHANCE_ADJACENT_TO_BLAST) c.die();
                 }
             }

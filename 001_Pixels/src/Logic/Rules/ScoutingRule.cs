@@ -17,7 +17,7 @@ namespace Pixels.Logic.Rules
                     {
                         if (c.AssignedToTarget is TileDiscoveryHandle)
                         {
-                            if (!(c.AssignedToTarget.getTile().visibility == Visibility.visible))
+                            if (c.AssignedToTarget.getTile().visibility != Visibility.visible)
                             {
                                 tilesScouted++;
 

@@ -53,8 +53,7 @@ namespace Sargon {
     }
 
     public static Texture generate( string id, int w, int h ){
-      var tex = new Texture( id, w, h );
-      return tex;
+      return new Texture( id, w, h );
     }
 
     internal static Texture load (string path){

@@ -95,8 +95,7 @@ namespace Sargon.Loaders {
       string fileExtension = extension.Substring(1);
       if (registeredLoaderClasses.TryGetValue( fileExtension, out t )){
         // The loader type needs a public constructor taking a single string.
-        var loader = Activator.CreateInstance( t, new object[] { filePath } ) as Loader;
-        return loader;
+        return Activator.CreateInstance( t, new object[] { filePath } ) as Loader;
       }
 
       else {

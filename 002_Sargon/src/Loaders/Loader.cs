@@ -115,10 +115,9 @@ namespace Sargon.Loaders {
 
     protected override void whenLoadStarts(){
       Debug.Log("Loading font from " + path);
-      Font s;
       // A file that fails to load is reported as failed; thrown on the pool thread, it would end
       // the program.
-      try { s = Font.load(path); }
+      try { Font.load(path); }
       catch (Exception e) { Debug.Log(e.Message); complete( LoadState.failed ); return; }
       complete( LoadState.success );
     }

@@ -79,18 +79,18 @@ namespace Pixels.Interface
                     continue;
 
                 // Declared inside the loop so each Click lambda captures its own button.
-                var tie = new TechButton(techID, 4, yPosition, 792, 40);
+                var techButton = new TechButton(techID, 4, yPosition, 792, 40);
                 yPosition += 70;
 
-                tie.attachToParent(technologyWindow);
+                techButton.attachToParent(technologyWindow);
 
 
-                tie.Click += () =>
+                techButton.Click += () =>
                 {
                     // Research can only be picked if it is allowed and not yet researched.
-                    if (Utilities.Allowed(tie.techID))
-                    if (!Utilities.Researched(tie.techID))
-                        World.CurrentResearch = tie.techID;
+                    if (Utilities.Allowed(techButton.techID))
+                    if (!Utilities.Researched(techButton.techID))
+                        World.CurrentResearch = techButton.techID;
                 };
 
 
@@ -121,8 +121,8 @@ namespace Pixels.Interface
 
             buildWindow.hide ();
 
-            var globalButton0 = new SideButton (Sargon.Screen.w -79, 200, 79, 81, "symbol_cloud");
-            globalButton0.tooltip=new Tooltip("Weather Baloon", "Get weather forecast for tomorrow");
+            var weatherButton = new SideButton (Sargon.Screen.w -79, 200, 79, 81, "symbol_cloud");
+            weatherButton.tooltip=new Tooltip("Weather Baloon", "Get weather forecast for tomorrow");
 
 
             var unfreezeButton = new SideButton (Sargon.Screen.w -79, 280, 79, 81, "symbol_freeze");
@@ -141,12 +141,12 @@ namespace Pixels.Interface
             unfreezeButton.tooltip.addSymbols(unfreezeCost);
 
 
-            var globalButton2 = new SideButton (Sargon.Screen.w -79, 360, 79, 81, "symbol_radio");
-            globalButton2.tooltip=new Tooltip("Activate Distress Signal", "Maybe someone will hear our call");
-            globalButton2.tooltip.addSymbols(GlobalConsts.radioCost);
+            var distressButton = new SideButton (Sargon.Screen.w -79, 360, 79, 81, "symbol_radio");
+            distressButton.tooltip=new Tooltip("Activate Distress Signal", "Maybe someone will hear our call");
+            distressButton.tooltip.addSymbols(GlobalConsts.radioCost);
             // Paid like the unfreeze, checked first. Closing this message ends the game, because
             // isTerminal is true.
-            globalButton2.Click += () =>
+            distressButton.Click += () =>
             {
                 if (World.Colony.accumulatedResources.hasEnough(GlobalConsts.radioCost))
                 {
@@ -157,9 +157,9 @@ namespace Pixels.Interface
 
 
 
-            WeatherButton = globalButton0;
+            WeatherButton = weatherButton;
             UnfreezeButton = unfreezeButton;
-            DistressButton = globalButton2;
+            DistressButton = distressButton;
         }
 
         #region elements
@@ -279,11 +279,11 @@ namespace Pixels.Interface
 
         void renderTooltip()
         {
-            var fT=Render.textInBox(tooltip.largeText, new Ur.Rect (500, 20,600, 80),true);
-            fT.verticalAlign=Text.VAlign.Top;
-            var sT=Render.textInBox(tooltip.smallText, new Ur.Rect (500, 49,600, 80), true);
-            sT.verticalAlign=Text.VAlign.Top;
-            sT.characterSize=16;
+            var title=Render.textInBox(tooltip.largeText, new Ur.Rect (500, 20,600, 80),true);
+            title.verticalAlign=Text.VAlign.Top;
+            var subtitle=Render.textInBox(tooltip.smallText, new Ur.Rect (500, 49,600, 80), true);
+            subtitle.verticalAlign=Text.VAlign.Top;
+            subtitle.characterSize=16;
 
             var pos=new crds2(530,60);
 
@@ -302,28 +302,28 @@ namespace Pixels.Interface
         /// </summary>
         public static Window createMessage(string messageString, bool isTerminal=false)
         {
-            var discoverWindow = new Window("", 0, 0, 800, 700);
+            var messageWindow = new Window("", 0, 0, 800, 700);
 
             var messageLabel = new Label(messageString, 30, 30, 740, 640);
-                messageLabel.attachToParent(discoverWindow);
+                messageLabel.attachToParent(messageWindow);
                 messageLabel.verticalAlign = Text.VAlign.Center;
                 messageLabel.horizontalAlign = Text.HAlign.Center;
 
-            var discoverBlock = new Button("", 740, 0, 60, 60);
-                discoverBlock.color=new Color(1, 1, 1, 0);
+            var closeButton = new Button("", 740, 0, 60, 60);
+                closeButton.color=new Color(1, 1, 1, 0);
                 
-                discoverBlock.attachToParent(discoverWindow);
+                closeButton.attachToParent(messageWindow);
 
-                discoverBlock.Click += () =>
+                closeButton.Click += () =>
                 {
                     // The window is killed first, and its children with it, before a terminal
                     // message exits the game.
-                    discoverWindow.die();
+                    messageWindow.die();
                     if (isTerminal)
                         Game.terminate();
                 };
 
-                return discoverWindow;
+                return messageWindow;
         }
     }
 }

@@ -13,10 +13,10 @@ namespace Pixels.Interface
 
         public List<Symbol> symbols;
 
-        public Tooltip(string largeText, string auxText)
+        public Tooltip(string largeText, string smallText)
         {
             this.largeText = largeText;
-            this.smallText = auxText;
+            this.smallText = smallText;
             symbols=new List<Symbol>();
         }
 

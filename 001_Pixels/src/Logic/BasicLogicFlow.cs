@@ -61,9 +61,9 @@ namespace Pixels.Logic
 
             // Old log labels are removed from a copy of the child list, because die() changes that
             // list.
-            foreach(var j in Interface.Interface.Instance.turnLogWindow.children.ToArray())
+            foreach(var child in Interface.Interface.Instance.turnLogWindow.children.ToArray())
             {
-                if (j is Pixels.Interface.Label) j.die();
+                if (child is Pixels.Interface.Label) child.die();
             }
 
             int y = 90, x = 90;
@@ -71,10 +71,10 @@ namespace Pixels.Logic
             {
                 var s = e.getLongDescription();
 
-                Label z = new Label(s, x, y, (int)logWindow.ScreenRect.w - 100, 120);
+                Label entry = new Label(s, x, y, (int)logWindow.ScreenRect.w - 100, 120);
                 // Each entry goes 60 pixels lower than the one before, starting at 90, 90.
                 y += 60;
-                z.attachToParent(logWindow); 
+                entry.attachToParent(logWindow); 
             }
         }
         Interface.Window logWindow

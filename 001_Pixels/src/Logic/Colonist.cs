@@ -16,13 +16,13 @@ namespace Pixels.Logic
         public readonly int uniqueID;
         static int _counter = 0;
 
-        public Colonist(Colony colony, Occupation t)
+        public Colonist(Colony colony, Occupation occupation)
         {
             // IDs come from a static counter, are unique within a process and start at 0.
             this.uniqueID = _counter++;
 
             this.myColony = colony;
-            MyOccupation = t;
+            MyOccupation = occupation;
 
             this.AssignedToTarget = null;
         }

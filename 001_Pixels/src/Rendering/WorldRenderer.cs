@@ -302,14 +302,14 @@ namespace Pixels.Rendering {
             // Camera panning and zoom are ignored while the mouse is over an interface element.
             if (Interface.Interface.Instance.hilitElement != null) return;
 
-            crds2 d;
-            crds2 prev;
+            crds2 previous;
+            crds2 current;
             if (Keys.R.held()) {
                 // The world point under the previous mouse position minus the current one gives
                 // the pan. Dragging right moves the target left, so the map follows the mouse.
-                d = camera.unproject(Mouse.coords - Mouse.delta);
-                prev = camera.unproject(Mouse.coords);
-                crds2 delta = d - prev;
+                previous = camera.unproject(Mouse.coords - Mouse.delta);
+                current = camera.unproject(Mouse.coords);
+                crds2 delta = previous - current;
                 camera.coords = camera.target = camera.target + delta;
             }
             if (Mouse.wheel != 0) {

@@ -39,23 +39,23 @@ namespace Pixels.Logic.GameplayEvents
         internal override string getLongDescription()
         {
             string s = "Our defenses faltered! Aliens managed to break through and wreak havoc ";
-            string k = "";
+            string outcome = "";
 
             if ((numDead + numDestroyed) == 0)
-                k = " but fortunately no damage has been done!"; 
+                outcome = " but fortunately no damage has been done!"; 
 
             else if (numDestroyed > 0)
             {
                 // With no structures left, the description is an empty string.
                 if (overrun == null) return "";
-                k = " and they overrran our " + overrun.getName();
+                outcome = " and they overrran our " + overrun.getName();
             }
             else if (numDead > 0)
             {
-                k = " and they devoured a colonist! ";
+                outcome = " and they devoured a colonist! ";
             }
 
-                return s + k;
+                return s + outcome;
         }
     }
 }

@@ -17,11 +17,11 @@ namespace Pixels.Logic.Rules
             {
                 World.Colony.accumulatedResources.changeResource(Resource.Apples, -food);
 
-                int lf = peopleToFeed - food;
+                int unfed = peopleToFeed - food;
 
                 // Always at least one death: 1 unfed gives floor(1.5) = 1, and 4 unfed give
                 // floor(3) = 3.
-                int unluckyPoor = Ur.Maths.floor(lf * 0.5f + 1);
+                int unluckyPoor = Ur.Maths.floor(unfed * 0.5f + 1);
 
                 World.Logic.injectEvent(new StarvationEvent(unluckyPoor));
             }

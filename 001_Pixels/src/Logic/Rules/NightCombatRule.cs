@@ -10,13 +10,13 @@ namespace Pixels.Logic.Rules
     {
         internal override void execute()
         {
-            int dv = World.Colony.totalDefense;
+            int defense = World.Colony.totalDefense;
 
             // A roll between -6 and 6, so a defense of 6 or more always holds if the upper bound
             // is exclusive or inclusive alike.
             int offense = QuickRnd.range(-6, 6);
 
-            if (offense > dv)
+            if (offense > defense)
             {
                 World.Logic.injectEvent(new Pixels.Logic.GameplayEvents.AliensBrokeThrough());
             }

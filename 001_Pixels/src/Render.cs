@@ -149,44 +149,39 @@ namespace Pixels
             // The texture must carry an integer "margin" in its metadata; if it is missing or not
             // a number, Parse throws. Corners are drawn margin by margin, and the edges stretch
             // across the rest.
-            int NT = Int32.Parse(t.get_metadata("margin"));
+            int margin = Int32.Parse(t.get_metadata("margin"));
             float width = (lr.x - ul.x);
             float height = (lr.y - ul.y);
 
             // If the rect is narrower than twice the margin, the middle width becomes negative.
-            float cwidth = width - (2 * NT);
-            float cheight = height - (2 * NT);
-
-            int twidth = t.width - 2 * NT;
-            int theight = t.height - 2 * NT;
+            float cwidth = width - (2 * margin);
+            float cheight = height - (2 * margin);
 
             float lefth = ul.x;
-            float midh = ul.x + NT;
-            float righth = lr.x - NT;
-            float fullh = lr.x;
+            float midh = ul.x + margin;
+            float righth = lr.x - margin;
 
             float upperv = ul.y;
-            float midv = ul.y + NT;
-            float lowerv = lr.y - NT;
-            float fullv = lr.y;
+            float midv = ul.y + margin;
+            float lowerv = lr.y - margin;
 
-            sprites[0].fit(lefth, upperv, NT, NT);
+            sprites[0].fit(lefth, upperv, margin, margin);
             sprites[0].named_area("upper_left");
-            sprites[1].fit(midh, upperv, cwidth, NT);
+            sprites[1].fit(midh, upperv, cwidth, margin);
             sprites[1].named_area("upper");
-            sprites[2].fit(righth, upperv, NT, NT);
+            sprites[2].fit(righth, upperv, margin, margin);
             sprites[2].named_area("upper_right");
-            sprites[3].fit(lefth, midv, NT, cheight);
+            sprites[3].fit(lefth, midv, margin, cheight);
             sprites[3].named_area("left");
             sprites[4].fit(midh, midv, cwidth, cheight);
             sprites[4].named_area("center");
-            sprites[5].fit(righth, midv, NT, cheight);
+            sprites[5].fit(righth, midv, margin, cheight);
             sprites[5].named_area("right");
-            sprites[6].fit(lefth, lowerv, NT, NT);
+            sprites[6].fit(lefth, lowerv, margin, margin);
             sprites[6].named_area("lower_left");
-            sprites[7].fit(midh, lowerv, cwidth, NT);
+            sprites[7].fit(midh, lowerv, cwidth, margin);
             sprites[7].named_area("lower");
-            sprites[8].fit(righth, lowerv, NT, NT);
+            sprites[8].fit(righth, lowerv, margin, margin);
             sprites[8].named_area("lower_right");
 
             foreach (var s in sprites)

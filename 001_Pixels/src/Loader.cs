@@ -20,7 +20,7 @@ namespace Pixels
             Sargon.Assets.correct_path();
 
             var manager = new Sargon.Loaders.LoadManager();
-            manager.scanDirectory("Assets//");
+            manager.scanDirectory("Assets/");
             manager.allTasksProcessed += managerLoadedAll;
             manager.execute();
         }
